@@ -1,0 +1,769 @@
+namespace VpnApiLib
+{
+    using System;
+    using System.Collections;
+    using System.ComponentModel;
+    using System.Runtime.CompilerServices;
+    using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
+
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    internal sealed partial class IVpnApiEvents_EventProvider : IVpnApiEvents_Event, IDisposable
+    {
+        /// <summary>
+        /// Each add advises its own IVpnApiEvents_SinkHelper, which carries exactly one delegate.
+        /// Every event kind shares this container, this connection point and this helper list.
+        /// </summary>
+        private IConnectionPointContainer m_ConnectionPointContainer;
+        /// <summary>
+        /// This is null until the first add, and null again after the last helper is removed. The
+        /// remove methods treat null as nothing to remove.
+        /// </summary>
+        private ArrayList m_aEventSinkHelpers;
+        /// <summary>
+        /// Init fetches this lazily, and it is released once the helper list empties. A later add
+        /// then fetches it again.
+        /// </summary>
+        private IConnectionPoint m_ConnectionPoint;
+
+        /// <summary>
+        /// Runs only inside an add's lock and only while m_ConnectionPoint is null. It also
+        /// replaces the helper list with an empty one.
+        /// </summary>
+        private void Init()
+        {
+            IConnectionPoint connectionPoint = null;
+            // Interface id of the outgoing event interface whose connection point is requested. It
+            // must match what the container exposes, or FindConnectionPoint fails.
+            Guid riid = new Guid(new byte[] { 0xc1, 0x6d, 0x44, 0x5d, 0x94, 0xa4, 0x3d, 0x4d, 0xb5, 0xad, 
+                0x0a, 0xda, 0xcb, 0x3b, 0x3e, 0xe3 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out connectionPoint);
+            this.m_ConnectionPoint = (IConnectionPoint) connectionPoint;
+            // Starting a new list loses nothing. Init runs only when no connection point is held,
+            // and the list is nulled together with it.
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        /// <summary>
+        /// Subscribes handler to stats notifications. Each call advises a separate sink, so adding
+        /// the same handler twice makes two advises, and each remove undoes one. The lock also
+        /// serializes this with every other add and remove, since they all share one list and one
+        /// connection point.
+        /// </summary>
+        public void add_VpnStatsNotification(IVpnApiEvents_VpnStatsNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                // Advise must succeed before the helper is listed. If it throws, the list is
+                // unchanged, but a connection point fetched by Init stays held.
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                // The cookie is the only handle Unadvise accepts, so it is kept with the helper
+                // for the matching remove.
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnStatsNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Removes only the first helper whose stats delegate equals handler. Delegate.Equals
+        /// compares target and method, so a new delegate built from the same method and target also
+        /// matches. An unknown handler or a null list does nothing.
+        /// </summary>
+        public void remove_VpnStatsNotification(IVpnApiEvents_VpnStatsNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    // num is the count before removal. The loop returns right after RemoveAt, so
+                    // indexes never shift under it.
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        // Helpers made for other event kinds hold null here and are skipped.
+                        if ((helper1.m_VpnStatsNotificationDelegate != null) && 
+                            helper1.m_VpnStatsNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            // num > 1 means helpers of some event kind are still advised, so the
+                            // connection point must stay.
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            // The last subscriber is gone: release the connection point and null
+                            // both fields, so the next add runs Init again. Example: add A, add B,
+                            // remove A leaves one helper; remove B then releases.
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Same pattern as the stats add: a new advised sink per call, carrying only the state
+        /// delegate.
+        /// </summary>
+        public void add_VpnStateNotification(IVpnApiEvents_VpnStateNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnStateNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first helper whose state delegate equals handler. The connection point is
+        /// released only if that was the last helper of any kind.
+        /// </summary>
+        public void remove_VpnStateNotification(IVpnApiEvents_VpnStateNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnStateNotificationDelegate != null) && 
+                            helper1.m_VpnStateNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the banner delegate.
+        /// </summary>
+        public void add_VpnBannerNotification(IVpnApiEvents_VpnBannerNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnBannerNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching banner helper. The connection point is released only when
+        /// no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnBannerNotification(IVpnApiEvents_VpnBannerNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnBannerNotificationDelegate != null) && 
+                            helper1.m_VpnBannerNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the notice delegate.
+        /// </summary>
+        public void add_VpnNoticeNotification(IVpnApiEvents_VpnNoticeNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnNoticeNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching notice helper. The connection point is released only when
+        /// no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnNoticeNotification(IVpnApiEvents_VpnNoticeNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnNoticeNotificationDelegate != null) && 
+                            helper1.m_VpnNoticeNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the exit delegate.
+        /// </summary>
+        public void add_VpnExitNotification(IVpnApiEvents_VpnExitNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnExitNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching exit helper. The connection point is released only when no
+        /// helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnExitNotification(IVpnApiEvents_VpnExitNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnExitNotificationDelegate != null) && 
+                            helper1.m_VpnExitNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the service-ready delegate.
+        /// </summary>
+        public void add_VpnServiceReadyNotification(IVpnApiEvents_VpnServiceReadyNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnServiceReadyNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching service-ready helper. The connection point is released only
+        /// when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnServiceReadyNotification(IVpnApiEvents_VpnServiceReadyNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnServiceReadyNotificationDelegate != null) && 
+                            helper1.m_VpnServiceReadyNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the user-prompt delegate.
+        /// </summary>
+        public void add_VpnUserPromptNotification(IVpnApiEvents_VpnUserPromptNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnUserPromptNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching user-prompt helper. The connection point is released only
+        /// when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnUserPromptNotification(IVpnApiEvents_VpnUserPromptNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnUserPromptNotificationDelegate != null) && 
+                            helper1.m_VpnUserPromptNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the WM hint delegate.
+        /// </summary>
+        public void add_VpnWMHintNotification(IVpnApiEvents_VpnWMHintNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnWMHintNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching WM hint helper. The connection point is released only when
+        /// no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnWMHintNotification(IVpnApiEvents_VpnWMHintNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnWMHintNotificationDelegate != null) && 
+                            helper1.m_VpnWMHintNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the web-launch delegate.
+        /// </summary>
+        public void add_VpnWebLaunchHostNotification(IVpnApiEvents_VpnWebLaunchHostNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnWebLaunchHostNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching web-launch helper. The connection point is released only
+        /// when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnWebLaunchHostNotification(IVpnApiEvents_VpnWebLaunchHostNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnWebLaunchHostNotificationDelegate != null) && 
+                            helper1.m_VpnWebLaunchHostNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the event-available delegate.
+        /// </summary>
+        public void add_VpnEventAvailableNotification(IVpnApiEvents_VpnEventAvailableNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnEventAvailableNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching event-available helper. The connection point is released
+        /// only when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnEventAvailableNotification(IVpnApiEvents_VpnEventAvailableNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnEventAvailableNotificationDelegate != null) && 
+                            helper1.m_VpnEventAvailableNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the cert-blocked delegate.
+        /// </summary>
+        public void add_VpnCertBlockedNotification(IVpnApiEvents_VpnCertBlockedNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnCertBlockedNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching cert-blocked helper. The connection point is released only
+        /// when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnCertBlockedNotification(IVpnApiEvents_VpnCertBlockedNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnCertBlockedNotificationDelegate != null) && 
+                            helper1.m_VpnCertBlockedNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the cert-warning delegate.
+        /// </summary>
+        public void add_VpnCertWarningNotification(IVpnApiEvents_VpnCertWarningNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnCertWarningNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching cert-warning helper. The connection point is released only
+        /// when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnCertWarningNotification(IVpnApiEvents_VpnCertWarningNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnCertWarningNotificationDelegate != null) && 
+                            helper1.m_VpnCertWarningNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// A new advised sink per call, carrying only the pre-connect reminder delegate.
+        /// </summary>
+        public void add_VpnPreConnectReminderNotification(IVpnApiEvents_VpnPreConnectReminderNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                int cookie = 0;
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                helper1.m_VpnPreConnectReminderNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+        }
+
+        /// <summary>
+        /// Unadvises the first matching pre-connect reminder helper. The connection point is
+        /// released only when no helpers of any kind remain.
+        /// </summary>
+        public void remove_VpnPreConnectReminderNotification(IVpnApiEvents_VpnPreConnectReminderNotificationEventHandler handler)
+        {
+            lock (this)
+            {
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    int num = this.m_aEventSinkHelpers.Count;
+                    for (int num2 = 0; num2 < num; num2++)
+                    {
+                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        if ((helper1.m_VpnPreConnectReminderNotificationDelegate != null) && 
+                            helper1.m_VpnPreConnectReminderNotificationDelegate.Equals(handler))
+                        {
+                            this.m_aEventSinkHelpers.RemoveAt(num2);
+                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                            if (num > 1)
+                            {
+                                return;
+                            }
+                            Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The cast fails here if container lacks IConnectionPointContainer. The connection point
+        /// itself is looked up only on the first add.
+        /// </summary>
+        public IVpnApiEvents_EventProvider(object container)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer) container;
+        }
+
+        public void Dispose()
+        {
+            this.Finalize();
+            // Stops the runtime from finalizing again after the explicit call above.
+            GC.SuppressFinalize(this);
+        }
+    }
+}
