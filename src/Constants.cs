@@ -25,4 +25,27 @@ namespace VpnApiLib
         SINGLELOGOUT,
         LEGACY_SINGLESIGNON
     }
+
+    /// <summary>
+    /// Values pass through from the VPN API as they are; nothing in this library names them.
+    /// </summary>
+    public enum VPNState
+    {
+    }
+
+    public enum VPNSubState
+    {
+    }
+
+    public enum MessageType
+    {
+    }
+
+    public enum WMHint
+    {
+    }
+
+    public enum WMHintReason
+    {
+    }
 }
