@@ -96,11 +96,11 @@ namespace VpnApiLib
             {
                 if (this.m_ConnectionPoint != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                     }
                     Marshal.ReleaseComObject(this.m_ConnectionPoint);
                     this.m_ConnectionPoint = null;

@@ -58,16 +58,16 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
                 // Advise must succeed before the helper is listed. If it throws, the list is
                 // unchanged, but a connection point fetched by Init stays held.
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
                 // The cookie is the only handle Unadvise accepts, so it is kept with the helper
                 // for the matching remove.
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnStatsNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnStatsNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -82,21 +82,21 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    // num is the count before removal. The loop returns right after RemoveAt, so
+                    // count is taken before removal. The loop returns right after RemoveAt, so
                     // indexes never shift under it.
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
                         // Helpers made for other event kinds hold null here and are skipped.
-                        if ((helper1.m_VpnStatsNotificationDelegate != null) && 
-                            helper1.m_VpnStatsNotificationDelegate.Equals(handler))
+                        if ((helper.m_VpnStatsNotificationDelegate != null) && 
+                            helper.m_VpnStatsNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            // num > 1 means helpers of some event kind are still advised, so the
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            // count > 1 means helpers of some event kind are still advised, so the
                             // connection point must stay.
-                            if (num > 1)
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -125,12 +125,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnStateNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnStateNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -144,16 +144,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnStateNotificationDelegate != null) && 
-                            helper1.m_VpnStateNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnStateNotificationDelegate != null) && 
+                            helper.m_VpnStateNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -178,12 +178,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnBannerNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnBannerNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -197,16 +197,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnBannerNotificationDelegate != null) && 
-                            helper1.m_VpnBannerNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnBannerNotificationDelegate != null) && 
+                            helper.m_VpnBannerNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -231,12 +231,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnNoticeNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnNoticeNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -250,16 +250,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnNoticeNotificationDelegate != null) && 
-                            helper1.m_VpnNoticeNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnNoticeNotificationDelegate != null) && 
+                            helper.m_VpnNoticeNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -284,12 +284,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnExitNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnExitNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -303,16 +303,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnExitNotificationDelegate != null) && 
-                            helper1.m_VpnExitNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnExitNotificationDelegate != null) && 
+                            helper.m_VpnExitNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -337,12 +337,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnServiceReadyNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnServiceReadyNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -356,16 +356,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnServiceReadyNotificationDelegate != null) && 
-                            helper1.m_VpnServiceReadyNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnServiceReadyNotificationDelegate != null) && 
+                            helper.m_VpnServiceReadyNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -390,12 +390,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnUserPromptNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnUserPromptNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -409,16 +409,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnUserPromptNotificationDelegate != null) && 
-                            helper1.m_VpnUserPromptNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnUserPromptNotificationDelegate != null) && 
+                            helper.m_VpnUserPromptNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -443,12 +443,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnWMHintNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnWMHintNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -462,16 +462,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnWMHintNotificationDelegate != null) && 
-                            helper1.m_VpnWMHintNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnWMHintNotificationDelegate != null) && 
+                            helper.m_VpnWMHintNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -496,12 +496,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnWebLaunchHostNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnWebLaunchHostNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -515,16 +515,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnWebLaunchHostNotificationDelegate != null) && 
-                            helper1.m_VpnWebLaunchHostNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnWebLaunchHostNotificationDelegate != null) && 
+                            helper.m_VpnWebLaunchHostNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -549,12 +549,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnEventAvailableNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnEventAvailableNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -568,16 +568,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnEventAvailableNotificationDelegate != null) && 
-                            helper1.m_VpnEventAvailableNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnEventAvailableNotificationDelegate != null) && 
+                            helper.m_VpnEventAvailableNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -602,12 +602,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnCertBlockedNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnCertBlockedNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -621,16 +621,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnCertBlockedNotificationDelegate != null) && 
-                            helper1.m_VpnCertBlockedNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnCertBlockedNotificationDelegate != null) && 
+                            helper.m_VpnCertBlockedNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -655,12 +655,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnCertWarningNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnCertWarningNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -674,16 +674,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnCertWarningNotificationDelegate != null) && 
-                            helper1.m_VpnCertWarningNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnCertWarningNotificationDelegate != null) && 
+                            helper.m_VpnCertWarningNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
@@ -708,12 +708,12 @@ namespace VpnApiLib
                 {
                     this.Init();
                 }
-                IVpnApiEvents_SinkHelper helper1 = new IVpnApiEvents_SinkHelper();
+                IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
                 int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
-                helper1.m_VpnPreConnectReminderNotificationDelegate = handler;
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
+                helper.m_VpnPreConnectReminderNotificationDelegate = handler;
+                this.m_aEventSinkHelpers.Add(helper);
             }
         }
 
@@ -727,16 +727,16 @@ namespace VpnApiLib
             {
                 if (this.m_aEventSinkHelpers != null)
                 {
-                    int num = this.m_aEventSinkHelpers.Count;
-                    for (int num2 = 0; num2 < num; num2++)
+                    int count = this.m_aEventSinkHelpers.Count;
+                    for (int i = 0; i < count; i++)
                     {
-                        IVpnApiEvents_SinkHelper helper1 = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[num2];
-                        if ((helper1.m_VpnPreConnectReminderNotificationDelegate != null) && 
-                            helper1.m_VpnPreConnectReminderNotificationDelegate.Equals(handler))
+                        IVpnApiEvents_SinkHelper helper = (IVpnApiEvents_SinkHelper) this.m_aEventSinkHelpers[i];
+                        if ((helper.m_VpnPreConnectReminderNotificationDelegate != null) && 
+                            helper.m_VpnPreConnectReminderNotificationDelegate.Equals(handler))
                         {
-                            this.m_aEventSinkHelpers.RemoveAt(num2);
-                            this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
-                            if (num > 1)
+                            this.m_aEventSinkHelpers.RemoveAt(i);
+                            this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                            if (count > 1)
                             {
                                 return;
                             }
