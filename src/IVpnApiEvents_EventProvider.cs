@@ -32,13 +32,11 @@ namespace VpnApiLib
         /// </summary>
         private void Init()
         {
-            IConnectionPoint connectionPoint = null;
             // Interface id of the outgoing event interface whose connection point is requested. It
             // must match what the container exposes, or FindConnectionPoint fails.
             Guid riid = new Guid(new byte[] { 0xc1, 0x6d, 0x44, 0x5d, 0x94, 0xa4, 0x3d, 0x4d, 0xb5, 0xad, 
                 0x0a, 0xda, 0xcb, 0x3b, 0x3e, 0xe3 });
-            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out connectionPoint);
-            this.m_ConnectionPoint = (IConnectionPoint) connectionPoint;
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
             // Starting a new list loses nothing. Init runs only when no connection point is held,
             // and the list is nulled together with it.
             this.m_aEventSinkHelpers = new ArrayList();
@@ -59,13 +57,11 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
                 // Advise must succeed before the helper is listed. If it throws, the list is
                 // unchanged, but a connection point fetched by Init stays held.
-                this.m_ConnectionPoint.Advise(helper, out cookie);
                 // The cookie is the only handle Unadvise accepts, so it is kept with the helper
                 // for the matching remove.
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnStatsNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -126,9 +122,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnStateNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -179,9 +173,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnBannerNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -232,9 +224,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnNoticeNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -285,9 +275,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnExitNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -338,9 +326,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnServiceReadyNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -391,9 +377,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnUserPromptNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -444,9 +428,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnWMHintNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -497,9 +479,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnWebLaunchHostNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -550,9 +530,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnEventAvailableNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -603,9 +581,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnCertBlockedNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -656,9 +632,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnCertWarningNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
@@ -709,9 +683,7 @@ namespace VpnApiLib
                     this.Init();
                 }
                 IVpnApiEvents_SinkHelper helper = new IVpnApiEvents_SinkHelper();
-                int cookie = 0;
-                this.m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 helper.m_VpnPreConnectReminderNotificationDelegate = handler;
                 this.m_aEventSinkHelpers.Add(helper);
             }
