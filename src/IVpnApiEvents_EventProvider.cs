@@ -3,7 +3,6 @@ namespace VpnApiLib
     using System;
     using System.Collections;
     using System.ComponentModel;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
 
